@@ -57,7 +57,7 @@ namespace Sipek.Common.CallControl
 			if (hCall.StateId == EStateId.ACTIVE)
 			{
 				hCall.v_iCSeq++;
-				send(hCall, "BYE", "z9hG4bK" + newId());
+				send(hCall, "BYE", null);
 			}
 			else if (hCall.StateId != EStateId.RELEASED)
 			{
@@ -107,7 +107,7 @@ namespace Sipek.Common.CallControl
 				// A final answer is acknowledged with its To tag: a 2xx in a new transaction, a
 				// refusal in the INVITE's.
 				hCall.v_szTo = header(szMsg, "To");
-				send(hCall, "ACK", iStatus < 300 ? "z9hG4bK" + newId() : hCall.v_szBranch);
+				send(hCall, "ACK", iStatus < 300 ? null : hCall.v_szBranch);
 				setState(hCall, iStatus < 300 ? EStateId.ACTIVE : EStateId.RELEASED);
 			}
 		}

@@ -52,10 +52,10 @@ namespace Sipek.Sip
 			}
 		}
 
-		// Requests go to the registrar, from the account.
+		// Requests go to the registrar, from the account; a null branch opens a new transaction.
 		public void sendRequest(string szMethod, string szUri, string szTo, string szTag, string szCallId, int iCSeq, string szBranch)
 		{
-			send(szMethod + " " + szUri + " SIP/2.0\r\nVia: SIP/2.0/UDP " + v_szLocal + ";branch=" + szBranch
+			send(szMethod + " " + szUri + " SIP/2.0\r\nVia: SIP/2.0/UDP " + v_szLocal + ";branch=" + (szBranch ?? "z9hG4bK" + newId())
 				+ "\r\nMax-Forwards: 70\r\nFrom: <sip:" + Config.UserName + "@" + Config.HostName + ">;tag=" + szTag
 				+ "\r\nTo: " + szTo + "\r\nCall-ID: " + szCallId + "\r\nCSeq: " + iCSeq + " " + szMethod, v_hRegistrar);
 		}
@@ -115,7 +115,7 @@ namespace Sipek.Sip
 		public void registerAccounts()
 		{
 			pjsipStackProxy.Instance.sendRequest("REGISTER", "sip:" + Config.HostName, "<sip:" + Config.UserName + "@" + Config.HostName + ">",
-				newId(), v_szCallId, ++v_iCSeq, "z9hG4bK" + newId());
+				newId(), v_szCallId, ++v_iCSeq, null);
 		}
 
 		private void onMessage(string szMsg, IPEndPoint hFrom)
